@@ -180,5 +180,17 @@ namespace VellaTro.Properties {
                 this["port"] = value;
             }
         }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("")]
+        public string eposta {
+            get {
+                return ((string)(this["eposta"]));
+            }
+            set {
+                this["eposta"] = value;
+            }
+        }
     }
 }
