@@ -65,12 +65,13 @@ public class Form1Tests
     [Fact]
     public async Task KaydetSavesSettings()
     {
-        Settings.Default.terminal = "Kasa 2";
+        var terminal = "Kasa " + System.Guid.NewGuid();
+        Settings.Default.terminal = terminal;
         await form.Kaydet();
         Settings.Default.terminal = "";
         Settings.Default.Reload();
 
-        Assert.Equal("Kasa 2", Settings.Default.terminal);
+        Assert.Equal(terminal, Settings.Default.terminal);
     }
 
     [Fact]
