@@ -60,10 +60,17 @@ namespace VellaTro
             Form1.LOCKED = true;
             // Appends to log.txt in the current working directory, with a day/month/year
             // timestamp.
-            System.IO.StreamWriter file = new System.IO.StreamWriter("log.txt", true);
-            file.WriteLine(DateTime.Now.ToString("dd/MM/yyyy HH:mm:ss") + " " + log);
-            file.Close();
-            Form1.LOCKED = false;
+            try
+            {
+                using (System.IO.StreamWriter file = new System.IO.StreamWriter("log.txt", true))
+                {
+                    file.WriteLine(DateTime.Now.ToString("dd/MM/yyyy HH:mm:ss") + " " + log);
+                }
+            }
+            finally
+            {
+                Form1.LOCKED = false;
+            }
         }
 
 
@@ -185,8 +192,7 @@ namespace VellaTro
                 {
 
 
-                    // A 400 is logged only in debug mode. Execution still goes on to parse the
-                    // body.
+                    // A 400 body is logged only in debug mode, then the call throws.
                     if (response.StatusCode == System.Net.HttpStatusCode.BadRequest)
                     {
                         var str2 = await response.Content.ReadAsStringAsync();
@@ -195,6 +201,8 @@ namespace VellaTro
                         {
                             logging(str2);
                         }
+
+                        throw new Exception(response.StatusCode.ToString());
                     }
 
                     // Unlike IfUnauthorizedResponded, this throws without clearing _accessToken.
@@ -280,18 +288,19 @@ namespace VellaTro
                 // This body is encoded as UTF-16, while the other calls use UTF-8.
                 _request.Content = new StringContent(content, Encoding.Unicode, "application/json");
 
-                var _response = _client.SendAsync(_request).Result;
-                IfUnauthorizedResponded(_response.StatusCode);
-
-                var __answer = _response.Content.ReadAsStringAsync().Result;
-
-                if (Form1.debugmode == "1")
+                using (var _response = _client.SendAsync(_request).Result)
                 {
-                    logging(__answer);
-                }
+                    IfUnauthorizedResponded(_response.StatusCode);
+
+                    var __answer = _response.Content.ReadAsStringAsync().Result;
+
+                    if (Form1.debugmode == "1")
+                    {
+                        logging(__answer);
+                    }
 
              
-                _response.Dispose();
+                }
             }
         }
 
@@ -333,12 +342,13 @@ namespace VellaTro
             {
                 _request.Content = new StringContent(content, Encoding.UTF8, "application/json");
 
-                var _response = _client.SendAsync(_request).Result;
+                using (var _response = _client.SendAsync(_request).Result)
+                {
 
-                IfUnauthorizedResponded(_response.StatusCode);
+                    IfUnauthorizedResponded(_response.StatusCode);
 
-                var result = _response.Content.ReadAsStringAsync().Result;
-                _response.Dispose();
+                    var result = _response.Content.ReadAsStringAsync().Result;
+                }
             }
         }
 
@@ -353,12 +363,13 @@ namespace VellaTro
             {
                 _request.Content = new StringContent(content, Encoding.UTF8, "application/json");
 
-                var _response = _client.SendAsync(_request).Result;
+                using (var _response = _client.SendAsync(_request).Result)
+                {
 
-                IfUnauthorizedResponded(_response.StatusCode);
+                    IfUnauthorizedResponded(_response.StatusCode);
 
-                var result = _response.Content.ReadAsStringAsync().Result;
-                _response.Dispose();
+                    var result = _response.Content.ReadAsStringAsync().Result;
+                }
             }
         }
 
