@@ -158,8 +158,8 @@ namespace VellaTro
 
                     using (HttpContent httpContent = response.Content)
                     {
-                        var tokenJSONObj = await httpContent.ReadAsByteArrayAsync();
-                        var tokens = JObject.Parse(Encoding.ASCII.GetString(tokenJSONObj));
+                        var tokenBytes = await httpContent.ReadAsByteArrayAsync();
+                        var tokens = JObject.Parse(Encoding.ASCII.GetString(tokenBytes));
                         var tocken1 = tokens.GetValue("access_token");
 
                         _accessToken = tocken1.ToString();
@@ -195,11 +195,11 @@ namespace VellaTro
                     // A 400 body is logged only in debug mode, then the call throws.
                     if (response.StatusCode == System.Net.HttpStatusCode.BadRequest)
                     {
-                        var str2 = await response.Content.ReadAsStringAsync();
+                        var body = await response.Content.ReadAsStringAsync();
 
                         if (Form1.debugmode == "1")
                         {
-                            logging(str2);
+                            logging(body);
                         }
 
                         throw new Exception(response.StatusCode.ToString());
@@ -228,13 +228,13 @@ namespace VellaTro
 
         }
 
-        public async Task LoadTerminalTicket(String terminalId, dynamic datas)
+        public async Task LoadTerminalTicket(String terminalId, dynamic ticketId)
         {
 
             var str = String.Empty;
             Dictionary<string, string> kv = new Dictionary<string, string>();
             // A null ticket gives an empty ticketId string.
-            kv.Add("query", "mutation m {loadTerminalTicket(terminalId:\"" + terminalId + "\", ticketId:\"" + datas?.ToString() + "\"){id}}");
+            kv.Add("query", "mutation m {loadTerminalTicket(terminalId:\"" + terminalId + "\", ticketId:\"" + ticketId?.ToString() + "\"){id}}");
             string kv_str = JsonConvert.SerializeObject(kv);
 
             using (var reqMessage = new HttpRequestMessage(HttpMethod.Post, _serverUrl + @"/api/graphql"))
@@ -279,24 +279,24 @@ namespace VellaTro
         public void PayTerminalTicket(string terminalId, string paymentType, dynamic amount)
         {
             
-            string query_test = "mutation m {payTerminalTicket(terminalId:\""+ terminalId + "\", paymentTypeName:\""+ paymentType + "\",  description: \""+ paymentType + "\", executePaymentProcessors: true, amount :"+ amount +")}";
+            string query = "mutation m {payTerminalTicket(terminalId:\""+ terminalId + "\", paymentTypeName:\""+ paymentType + "\",  description: \""+ paymentType + "\", executePaymentProcessors: true, amount :"+ amount +")}";
             
-            var content = JsonConvert.SerializeObject(new Dictionary<string, string> { { "query", query_test } });
+            var content = JsonConvert.SerializeObject(new Dictionary<string, string> { { "query", query } });
             
-            using (var _request = new HttpRequestMessage(HttpMethod.Post, $"{_serverUrl}/api/graphql"))
+            using (var request = new HttpRequestMessage(HttpMethod.Post, $"{_serverUrl}/api/graphql"))
             {
                 // This body is encoded as UTF-16, while the other calls use UTF-8.
-                _request.Content = new StringContent(content, Encoding.Unicode, "application/json");
+                request.Content = new StringContent(content, Encoding.Unicode, "application/json");
 
-                using (var _response = _client.SendAsync(_request).Result)
+                using (var response = _client.SendAsync(request).Result)
                 {
-                    IfUnauthorizedResponded(_response.StatusCode);
+                    IfUnauthorizedResponded(response.StatusCode);
 
-                    var __answer = _response.Content.ReadAsStringAsync().Result;
+                    var answer = response.Content.ReadAsStringAsync().Result;
 
                     if (Form1.debugmode == "1")
                     {
-                        logging(__answer);
+                        logging(answer);
                     }
 
              
@@ -308,9 +308,9 @@ namespace VellaTro
         {
 
             var str = String.Empty;
-            string query_test = "mutation m {executeAutomationCommandForTerminalTicket (terminalId:\"" + terminalId + "\", name:\"" + command + "\", value:\"\") {id}}";
+            string query = "mutation m {executeAutomationCommandForTerminalTicket (terminalId:\"" + terminalId + "\", name:\"" + command + "\", value:\"\") {id}}";
             
-            var content = JsonConvert.SerializeObject(new Dictionary<string, string> { { "query", query_test } });
+            var content = JsonConvert.SerializeObject(new Dictionary<string, string> { { "query", query } });
 
             using (var reqMessage = new HttpRequestMessage(HttpMethod.Post, _serverUrl + @"/api/graphql"))
             {
@@ -334,20 +334,20 @@ namespace VellaTro
         public void CloseTerminalTicket(string terminalId)
         {
 
-            string query_test = "mutation m {closeTerminalTicket(terminalId:\"" + terminalId + "\")}";
+            string query = "mutation m {closeTerminalTicket(terminalId:\"" + terminalId + "\")}";
             
-            var content = JsonConvert.SerializeObject(new Dictionary<string, string> { { "query", query_test } });
+            var content = JsonConvert.SerializeObject(new Dictionary<string, string> { { "query", query } });
 
-            using (var _request = new HttpRequestMessage(HttpMethod.Post, $"{_serverUrl}/api/graphql"))
+            using (var request = new HttpRequestMessage(HttpMethod.Post, $"{_serverUrl}/api/graphql"))
             {
-                _request.Content = new StringContent(content, Encoding.UTF8, "application/json");
+                request.Content = new StringContent(content, Encoding.UTF8, "application/json");
 
-                using (var _response = _client.SendAsync(_request).Result)
+                using (var response = _client.SendAsync(request).Result)
                 {
 
-                    IfUnauthorizedResponded(_response.StatusCode);
+                    IfUnauthorizedResponded(response.StatusCode);
 
-                    var result = _response.Content.ReadAsStringAsync().Result;
+                    var result = response.Content.ReadAsStringAsync().Result;
                 }
             }
         }
@@ -355,20 +355,20 @@ namespace VellaTro
         public void PostTicketRefreshMessage()
         {
 
-            string query_test = "mutation m {postTicketRefreshMessage(id:0){id}}";
+            string query = "mutation m {postTicketRefreshMessage(id:0){id}}";
 
-            var content = JsonConvert.SerializeObject(new Dictionary<string, string> { { "query", query_test } });
+            var content = JsonConvert.SerializeObject(new Dictionary<string, string> { { "query", query } });
 
-            using (var _request = new HttpRequestMessage(HttpMethod.Post, $"{_serverUrl}/api/graphql"))
+            using (var request = new HttpRequestMessage(HttpMethod.Post, $"{_serverUrl}/api/graphql"))
             {
-                _request.Content = new StringContent(content, Encoding.UTF8, "application/json");
+                request.Content = new StringContent(content, Encoding.UTF8, "application/json");
 
-                using (var _response = _client.SendAsync(_request).Result)
+                using (var response = _client.SendAsync(request).Result)
                 {
 
-                    IfUnauthorizedResponded(_response.StatusCode);
+                    IfUnauthorizedResponded(response.StatusCode);
 
-                    var result = _response.Content.ReadAsStringAsync().Result;
+                    var result = response.Content.ReadAsStringAsync().Result;
                 }
             }
         }
