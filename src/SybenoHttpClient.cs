@@ -160,9 +160,7 @@ namespace VellaTro
                     {
                         var tokenBytes = await httpContent.ReadAsByteArrayAsync();
                         var tokens = JObject.Parse(Encoding.ASCII.GetString(tokenBytes));
-                        var tocken1 = tokens.GetValue("access_token");
-
-                        _accessToken = tocken1.ToString();
+                        _accessToken = tokens.GetValue("access_token").ToString();
                     }
 
                 }
@@ -231,7 +229,6 @@ namespace VellaTro
         public async Task LoadTerminalTicket(String terminalId, dynamic ticketId)
         {
 
-            var str = String.Empty;
             Dictionary<string, string> kv = new Dictionary<string, string>();
             // A null ticket gives an empty ticketId string.
             kv.Add("query", "mutation m {loadTerminalTicket(terminalId:\"" + terminalId + "\", ticketId:\"" + ticketId?.ToString() + "\"){id}}");
@@ -244,7 +241,7 @@ namespace VellaTro
                 using (HttpResponseMessage response = await _client.SendAsync(reqMessage))
                 {
                     IfUnauthorizedResponded(response.StatusCode);
-                    str = await response.Content.ReadAsStringAsync();
+                    await response.Content.ReadAsStringAsync();
                 }
             }
         }
@@ -252,7 +249,6 @@ namespace VellaTro
         public async Task UpdateTerminalTicket(String terminalId)
         {
 
-            var str = String.Empty;
             Dictionary<string, string> kv = new Dictionary<string, string>();
             // Tags the ticket with tag name TSM and value Sybeno.
             kv.Add("query", "mutation m {updateTerminalTicket (terminalId:\"" + terminalId + "\", tags:[{tagName:\"TSM\",tag:\"Sybeno\"}]){id}}");
@@ -266,7 +262,7 @@ namespace VellaTro
                 {
                     IfUnauthorizedResponded(response.StatusCode);
 
-                    str = await response.Content.ReadAsStringAsync();
+                    await response.Content.ReadAsStringAsync();
                 }
             }
         }
@@ -307,7 +303,6 @@ namespace VellaTro
         public async Task ExecuteAutomationCommandForTerminalTicket(string terminalId, string command)
         {
 
-            var str = String.Empty;
             string query = "mutation m {executeAutomationCommandForTerminalTicket (terminalId:\"" + terminalId + "\", name:\"" + command + "\", value:\"\") {id}}";
             
             var content = JsonConvert.SerializeObject(new Dictionary<string, string> { { "query", query } });
@@ -320,7 +315,7 @@ namespace VellaTro
                 {
                     IfUnauthorizedResponded(response.StatusCode);
 
-                    str = await response.Content.ReadAsStringAsync();
+                    await response.Content.ReadAsStringAsync();
                 }
             }
 
